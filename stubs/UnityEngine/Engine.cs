@@ -172,6 +172,7 @@ namespace UnityEngine
             Physics2D.touching.Clear();
             PlayerPrefs.values.Clear();
             Time.timeScale = 1;
+            Time.time = Time.unscaledTime = 0;
             quit = false;
             Load(firstScene);
         }
