@@ -26,6 +26,8 @@ public class JobTests
         return output.ToString();
     }
 
+    static T Only<T>() => Host.objects.Select(o => o.GetComponent<T>()).Single(c => c != null);
+
     static string[] Lines(string screen, string part) => screen.Split('\n').Where(l => l.Contains(part)).ToArray();
 
     // Waits until the screen shows the part, taking the first upgrade whenever a wave is over.
@@ -95,7 +97,7 @@ public class JobTests
         Assert.Contains("BaseNerd(Clone) (0, 5.87)", later);
 
         WaitFor("UpgradePanel");
-        Host.objects.Select(o => o.GetComponent<GameManager>()).Single(g => g != null).currentWave = 6;
+        Only<GameManager>().currentWave = 6;
         var bottom = Run("press Upgrade1", "wait 0.1", "look");
         Assert.Contains("Волна: 6", bottom);
         Assert.Contains("Nerd(Clone) (0, -5.8", Assert.Single(Lines(bottom, "Nerd")));
@@ -156,8 +158,8 @@ public class JobTests
         var choices = WaitFor("UpgradePanel");
         var offered = Regex.Matches(choices, @"Upgrade\d \(\S+, \S+\) \[(\w+)\]").Select(m => m.Groups[1].Value).ToList();
         Assert.Equal(3, offered.Distinct().Count());
-        var stats = Host.objects.Select(o => o.GetComponent<PlayerStats>()).Single(s => s != null);
-        var leaks = Host.objects.Select(o => o.GetComponent<DataLeakStats>()).Single(s => s != null);
+        var stats = Only<PlayerStats>();
+        var leaks = Only<DataLeakStats>();
         string Stats() => $"{stats.CurrentMaxHealth} {stats.CurrentDamage} {stats.CurrentFireRate} {stats.CurrentProjectileSpeed} {leaks.CurrentProjectileDamage} {leaks.CurrentSpawnInterval} {leaks.CurrentProjectileCount}";
         var before = Stats();
 
@@ -168,7 +170,7 @@ public class JobTests
         Assert.Contains($"Item1 (-3, -4.5) [{offered[0]}] \"1\"", chosen);
 
         WaitFor("UpgradePanel");
-        var manager = Host.objects.Select(o => o.GetComponent<UpgradeManager>()).Single(m => m != null);
+        var manager = Only<UpgradeManager>();
         GameEvents.OnUpgradeSelected(manager.playerUpgrades.Keys.Single());
         Assert.Contains($"Item1 (-3, -4.5) [{offered[0]}] \"2\"", Run("look"));
     }

@@ -182,14 +182,14 @@ namespace UnityEngine
             Time.deltaTime = step * Time.timeScale;
             Time.time += Time.deltaTime;
             Time.unscaledTime += step;
-            foreach (var b in Live())
+            foreach (var b in Active<MonoBehaviour>())
                 if (!b.started && Alive(b))
                 {
                     b.started = true;
                     Send(b, "Start");
                 }
             Physics2D.Step();
-            foreach (var b in Live())
+            foreach (var b in Active<MonoBehaviour>())
                 if (b.started && Alive(b)) Send(b, "Update");
             foreach (var c in coroutines.ToList())
                 if (coroutines.Contains(c) && (c.realtime ? Time.unscaledTime : Time.time) >= c.resumeAt) Step(c);
@@ -200,7 +200,8 @@ namespace UnityEngine
             Input.key = KeyCode.None;
         }
 
-        static List<MonoBehaviour> Live() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+        // The components of type T on the active objects, as they are now.
+        internal static List<T> Active<T>() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<T>()).ToList();
 
         static bool Alive(MonoBehaviour b) => !b.destroyed && b.gameObject.activeInHierarchy;
 
@@ -220,7 +221,7 @@ namespace UnityEngine
 
         internal static void Wake(GameObject o)
         {
-            foreach (var b in o.components.OfType<MonoBehaviour>().ToList()) Wake(b);
+            foreach (var b in o.GetComponents<MonoBehaviour>()) Wake(b);
         }
 
         internal static void Wake(MonoBehaviour b)
@@ -237,20 +238,21 @@ namespace UnityEngine
         {
             if (o.activeInHierarchy) Wake(o);
             else
-                foreach (var b in o.components.OfType<MonoBehaviour>().ToList())
-                {
-                    coroutines.RemoveAll(c => c.owner == b);
-                    Send(b, "OnDisable");
-                }
+                foreach (var b in o.GetComponents<MonoBehaviour>()) Disable(b);
+        }
+
+        static void Disable(MonoBehaviour b)
+        {
+            coroutines.RemoveAll(c => c.owner == b);
+            Send(b, "OnDisable");
         }
 
         static void Destroy(GameObject o)
         {
             if (o.destroyed) return;
-            foreach (var b in o.components.OfType<MonoBehaviour>().ToList())
+            foreach (var b in o.GetComponents<MonoBehaviour>())
             {
-                coroutines.RemoveAll(c => c.owner == b);
-                if (o.activeInHierarchy) Send(b, "OnDisable");
+                if (o.activeInHierarchy) Disable(b);
                 if (b.awake) Send(b, "OnDestroy");
             }
             o.destroyed = true;

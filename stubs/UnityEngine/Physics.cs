@@ -56,15 +56,13 @@ namespace UnityEngine
     {
         internal static readonly HashSet<(CircleCollider2D, CircleCollider2D)> touching = new HashSet<(CircleCollider2D, CircleCollider2D)>();
 
-        static List<CircleCollider2D> Active() => Host.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<CircleCollider2D>()).ToList();
-
         static bool Overlap(CircleCollider2D a, CircleCollider2D b) => ((Vector2)a.transform.position - b.transform.position).sqrMagnitude < (a.radius + b.radius) * (a.radius + b.radius);
 
         // Sends OnTriggerEnter2D to pairs that begin to overlap and OnTriggerExit2D to pairs that stop,
         // or whose collider is gone.
         internal static void Step()
         {
-            var live = Active();
+            var live = Host.Active<CircleCollider2D>();
             var alive = live.ToHashSet();
             foreach (var (a, b) in touching.ToList())
                 if (!alive.Contains(a) || !alive.Contains(b) || !Overlap(a, b))
@@ -85,13 +83,13 @@ namespace UnityEngine
         static void Tell(CircleCollider2D collider, string message, CircleCollider2D other)
         {
             if (!collider.destroyed)
-                foreach (var b in collider.gameObject.components.OfType<MonoBehaviour>().ToList()) Host.Send(b, message, other);
+                foreach (var b in collider.gameObject.GetComponents<MonoBehaviour>()) Host.Send(b, message, other);
         }
 
         // Only the zero direction the game casts: the collider under the point, on the mask's layers.
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {
-            foreach (var c in Active())
+            foreach (var c in Host.Active<CircleCollider2D>())
                 if ((layerMask & 1 << c.gameObject.layer) != 0 && (origin - c.transform.position).sqrMagnitude <= c.radius * c.radius)
                     return new RaycastHit2D { collider = c };
             return default;
