@@ -262,7 +262,6 @@ public static class Program
         var upgradeUI = Add<UpgradeUI>(upgrades, "upgradePanel", panel, "upgradeSlots", slots);
         var upgradeManager = Add<UpgradeManager>(upgrades, "playerStats", stats, "dataLeakStats", leakStats,
             "playerUpgradesUI", Add<PlayerUpgradesUI>(bar, "upgradeItems", items));
-        upgradeManager.currentChoices.AddRange(new UpgradeData[3]);
         upgradeManager.allUpgrades = new List<UpgradeData>
         {
             Upgrade("Броня", "+20% здоровья базы", "Health", 0.2f, 0),

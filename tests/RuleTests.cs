@@ -34,7 +34,6 @@ public class RuleTests
         UpgradeData full = new UpgradeData { maxStacks = 2 }, unlimited = new UpgradeData(), untaken = new UpgradeData { maxStacks = 1 }, taken = new UpgradeData { maxStacks = 3 };
         var manager = new GameObject("Upgrades").AddComponent<UpgradeManager>();
         manager.allUpgrades = new List<UpgradeData> { full, unlimited, untaken, taken };
-        manager.currentChoices.AddRange(new UpgradeData[3]);
         manager.playerUpgrades[full] = 2;
         manager.playerUpgrades[unlimited] = 5;
         manager.playerUpgrades[taken] = 2;

@@ -9,7 +9,7 @@ public class UpgradeManager : MonoBehaviour
 
     // UpgradeData - УПГРЕЙД, int - СДЕЛАННЫЕ СТАКИ ЭТОГО УПГРЕЙДА
     public Dictionary<UpgradeData, int> playerUpgrades = new Dictionary<UpgradeData, int>();
-    public List<UpgradeData> currentChoices = new List<UpgradeData>(3);
+    public List<UpgradeData> currentChoices = new List<UpgradeData>(new UpgradeData[3]);
     public List<UpgradeData> GenerateChoices()
     {
         List<UpgradeData> validCandidates = new List<UpgradeData>();
