@@ -37,9 +37,9 @@ public class DataLeakSpawner : MonoBehaviour
     private Vector2 GenerateRandomSpawnPosition()
     {
         float randomX = Random.Range(0.1f, 0.9f);
-        float randonY = Random.Range(0.1f, 0.9f);
+        float randomY = Random.Range(0.1f, 0.9f);
 
-        Vector2 randomViewportPoint = new Vector2(randomX, randonY);
+        Vector2 randomViewportPoint = new Vector2(randomX, randomY);
 
         return mainCamera.ViewportToWorldPoint(randomViewportPoint);
     }
