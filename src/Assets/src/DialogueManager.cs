@@ -61,7 +61,7 @@ public class DialogueManager : MonoBehaviour
             yield return new WaitForSecondsRealtime(typingSpeed); 
         } 
         isTyping = false;
-        continueIndicator.SetActive((true));
+        continueIndicator.SetActive(true);
     }
 
     public IEnumerator TypePlayerText(string text)
@@ -74,7 +74,7 @@ public class DialogueManager : MonoBehaviour
             yield return new WaitForSecondsRealtime(typingSpeed);
         }
         isTyping = false;
-        continueIndicator.SetActive((true));
+        continueIndicator.SetActive(true);
     }
 
     public void AdvanceDialogue()
